@@ -1,0 +1,11 @@
+using Rooster;
+
+namespace Rooster
+{
+	/// <summary>
+	/// Declares no members. Only what SingletonGame provides is available.
+	/// </summary>
+	public class RoosterFacebookManager : SingletonGame<RoosterFacebookManager>
+	{
+	}
+}

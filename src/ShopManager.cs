@@ -1,0 +1,7 @@
+using Rooster;
+using TMPro;
+using UnityEngine;
+
+public class ShopManager : SingletonGame<ShopManager>
+{
+}
