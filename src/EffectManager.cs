@@ -16,14 +16,17 @@ public class EffectManager : SingletonGame<EffectManager>
     
     public void EnemyDeath(Transform trans)
     {
+        PoolUtils.Spawn(enemyDeath, trans.position, Quaternion.identity);
     }
     
     public void EatStar(Transform trans)
     {
+        PoolUtils.Spawn(eatStar, trans.position, Quaternion.identity);
     }
     
     public void EatMushRoomBody(Transform trans)
     {
+        PoolUtils.Spawn(eatMushRoom, trans.position, Quaternion.identity);
     }
     
     public void EatMushRoomLife()
@@ -36,6 +39,7 @@ public class EffectManager : SingletonGame<EffectManager>
     
     public void Explosion(Transform trans)
     {
+        PoolUtils.Spawn(explosion, trans.position, Quaternion.identity);
     }
     
     public void LostMushRoom(Transform trans)

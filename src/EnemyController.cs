@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Rooster;
-using UnityEngine.UI;
 
 public abstract class EnemyController :MonoBase {
 

@@ -34,7 +34,7 @@ public class EnemyGun : EnemyController {
             EnemyGunBullet bullet = PoolUtils.Spawn<EnemyGunBullet>("BulletGun", gunTipLeft.position, Quaternion.identity);
             bullet.Move(DirectionEnum.Left);
         } else if (directionBullet == DirectionEnum.Right) {
-            EnemyGunBullet bullet = PoolUtils.Spawn<EnemyGunBullet>("BulletGun", gunTipLeft.position, Quaternion.identity);
+            EnemyGunBullet bullet = PoolUtils.Spawn<EnemyGunBullet>("BulletGun", gunTipRight.position, Quaternion.identity);
             bullet.Move(DirectionEnum.Right);
         }
     }

@@ -20,7 +20,7 @@ public class Finish : ItemBase
         if (col.CompareTag("Player") && !isFinish) {
             isFinish = true;
             Rooster.SingletonGame<ControllerManager>.Instance.isFinish = true;
-            ControllerManager.player.GetPlayerController2D.Finish(false);
+            ControllerManager.player.GetPlayerController2D.Finish(false, null);
             Rooster.SoundManager.Instance.StopAllMusic();
             Rooster.SoundManager.Instance.PlaySound("smb_flagpole");
 

@@ -33,9 +33,9 @@ public class HiddenMBody : ItemBase {
 	}
 
 	public void ActionFire(){
-		trans.DOMoveY (trans.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
 			SoundTrack.MushRoomAppear();
-			trans.DOMoveY (trans.position.y - 0.15f, 0.1f);
+			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f);
 			MushRoomFire r = PoolUtils.Spawn<MushRoomFire>("[MushRoom]Fire",trans.parent.position, Quaternion.identity); 
 			r.transform.DOMoveY (r.transform.position.y + 0.5f, 0.5f).SetEase (Ease.Linear).OnComplete (()=> {
 				r.Active();

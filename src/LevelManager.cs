@@ -47,7 +47,6 @@ public class LevelManager : SingletonGame<LevelManager> {
 	}
 	
 	public void GameOver(){
-		GameUIManager.Instance.UpdateLife(-1);
 		ControllerManager.player.Death();
 		StopAllCoroutines();
 	}

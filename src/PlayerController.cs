@@ -76,6 +76,7 @@ public class PlayerController : MonoBase
     
     public void ShowBigFireIcon()
     {
+        bigFireIcon.SetActive(true);
     }
 
     private void OnDetected(TargetTracker source)
@@ -290,6 +291,8 @@ public class PlayerController : MonoBase
         IsProtected = true;
         StopCoroutine("StartStar");
         StartCoroutine("StartStar");
+        StopCoroutine("EffectStar");
+        StartCoroutine("EffectStar");
         // Enemy heads are off while protected, so contact hurts the enemy rather than counting as
         // a stomp.
         StatusAllHead(false);
@@ -303,6 +306,7 @@ public class PlayerController : MonoBase
         // BigFire.
         yield return new WaitForSeconds(14f);
         IsProtected = false;
+        StopCoroutine("EffectStar");
         _playerSprite.color = colorCurrent;
         SoundManager.Instance.PlayMusic("play");     
         StatusAllHead(true);        

@@ -1,0 +1,8 @@
+public enum AnimationEnemyEnum
+{
+    Walk,
+    Jump,
+    Idle,
+    Attack,
+    Death
+}

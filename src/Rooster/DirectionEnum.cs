@@ -1,0 +1,9 @@
+namespace Rooster
+{
+	public enum DirectionEnum
+	{
+		Left,
+		Right,
+		Random
+	}
+}

@@ -1,0 +1,9 @@
+namespace Rooster
+{
+	public interface IBullet
+	{
+		void Move(DirectionEnum direction);
+
+		void DestroyBullet();
+	}
+}

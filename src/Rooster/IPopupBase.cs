@@ -1,0 +1,9 @@
+namespace Rooster
+{
+	public interface IPopupBase
+	{
+		void Show();
+
+		void Hide();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Rooster
+{
+	public enum MarioBodyEnum
+	{
+		Small,
+		Big,
+		BigFire
+	}
+}
