@@ -154,8 +154,13 @@ namespace UnityEngine
         {
             SceneManagement.SceneManager.LoadPending();
             Time.Advance();
-            foreach (var b in behaviours.ToArray())
-                if (!b.Dead && b.awoken && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start", null); }
+            // Again for what a Start creates, so all have started before the physics step.
+            for (bool again = true; again; )
+            {
+                again = false;
+                foreach (var b in behaviours.ToArray())
+                    if (!b.Dead && b.awoken && !b.started && b.isActiveAndEnabled) { again = b.started = true; Call(b, "Start", null); }
+            }
             if (Time.timeScale > 0)
             {
                 Run(b => true, "FixedUpdate");
