@@ -221,8 +221,8 @@ public static partial class Game
         // The camera's right edge wakes the enemies it reaches.
         var cam = Obj("Camera", 0, 5);
         Add<APCamera>(cam);
-        var edge = Obj("CameraEdge", 9, 0, cam.transform);
-        Box(edge, 0.5f, 40, true);
+        var edge = Obj("CameraEdge", 4.5f, 0, cam.transform);
+        Box(edge, 9, 40, true);
         Body(edge, true);
         Add<CameraActionEnemy>(edge);
         Services(false);
