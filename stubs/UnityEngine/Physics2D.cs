@@ -200,7 +200,10 @@ namespace UnityEngine
             var exit = new List<Pair>(live.Values);
             live = now;
             foreach (Pair pr in exit) if (pr.a != null && pr.b != null) Send(pr, "Exit2D");
-            foreach (Pair pr in enter) Send(pr, "Enter2D");
+            // What an earlier message switched off meets nothing more in this step.
+            foreach (Pair pr in enter)
+                if (pr.a.isActiveAndEnabled && pr.b.isActiveAndEnabled) Send(pr, "Enter2D");
+                else foreach (var e in live) if (e.Value == pr) { live.Remove(e.Key); break; }
         }
 
         static void Send(Pair p, string when)
