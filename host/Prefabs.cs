@@ -344,7 +344,7 @@ public static partial class Game
                 break;
             case 'p':
                 // A plant in the pipe below: its body rises 1 out of it and sinks back.
-                go.transform.localPosition += new Vector3(0, -0.5f);
+                go.transform.localPosition += new Vector3(0, -0.6f);
                 var tree = Add<EnemyTree>(go);
                 tree.prefixAnimation = "Tree";
                 tree.HP = 1;
