@@ -231,7 +231,6 @@ namespace UnityEngine
         static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
 
         public static void Register(string name, Action<GameObject> build) { builders[name] = build; }
-        public static bool Has(string name) { return builders.ContainsKey(name); }
 
         // A prefab's template: built once, in no scene, never woken.
         public static GameObject Get(string name)

@@ -34,7 +34,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -49,7 +49,6 @@ namespace UnityEngine
         }
         public static void SetAxis(string name, float value) { axes[name] = value; }
 
-        public static bool GetKey(KeyCode key) { return held.Contains("key:" + key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains("key:" + key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains("key:" + key); }
         public static bool GetButton(string name) { return held.Contains(name); }
@@ -126,17 +125,13 @@ namespace UnityEngine
 
         static string Get(string key) { string v; return Data.TryGetValue(key, out v) ? v : null; }
 
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
         public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(Get(key), out v) ? v : defaultValue; }
-        public static void SetString(string key, string value) { Set(key, value); }
-        public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
         public static void DeleteAll()
         {
             Data.Clear();
             File.Delete(Path);
         }
-        public static void Save() { }
     }
 
     public class AudioClip : Object { }
@@ -177,13 +172,11 @@ namespace UnityEngine
         }
         public bool isDone { get { return task.IsCompleted; } }
         public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
-        public byte[] bytes { get { return error == null ? task.Result : null; } }
         public Texture2D texture { get { return error == null ? new Texture2D { name = "texture" } : null; } }
     }
 
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     public class HideInInspector : Attribute { }
-    public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
@@ -200,7 +193,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 }

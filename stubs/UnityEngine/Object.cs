@@ -105,10 +105,6 @@ namespace UnityEngine
         {
             return Tree(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
-        }
 
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
@@ -143,7 +139,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             gameObject.SendMessage(methodName, value, options);

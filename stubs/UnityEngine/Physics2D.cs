@@ -14,15 +14,6 @@ namespace UnityEngine
         public Vector2 offset;
         internal abstract float Half(float sx, float sy, out float hy);
 
-        public Bounds bounds
-        {
-            get
-            {
-                Aabb a = Box();
-                return new Bounds(new Vector3((a.x0 + a.x1) / 2, (a.y0 + a.y1) / 2), new Vector3(a.x1 - a.x0, a.y1 - a.y0));
-            }
-        }
-
         internal Aabb Box()
         {
             Transform t = transform;
