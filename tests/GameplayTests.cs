@@ -7,13 +7,9 @@ using Object = UnityEngine.Object;
 
 public class GameplayTests : World
 {
-    static PlayerController Hero { get { return ControllerManager.player; } }
-
     static Vector3 At { get { return Hero.transform.position; } }
 
     static MarioBodyEnum Body { get { return Hero.GetPlayerController2D.GetMarioBody; } }
-
-    static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
     static string Clip(Component c) { return c.GetComponent<tk2dSpriteAnimator>().clipName; }
 

@@ -9,10 +9,6 @@ using Object = UnityEngine.Object;
 
 public class RuleTests : World
 {
-    static PlayerController Hero { get { return ControllerManager.player; } }
-
-    static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
     static int Score { get { return GameUIManager.Instance.totalScore; } }
 
     static void Big() { GameSharedPref.SetBodyMario(MarioBodyEnum.Big); }

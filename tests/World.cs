@@ -33,6 +33,10 @@ public abstract class World : IDisposable
         return Play("wait 0.1");
     }
 
+    protected static PlayerController Hero { get { return ControllerManager.player; } }
+
+    protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
     // Runs host input lines and returns what they printed.
     protected string Play(params string[] lines)
     {
