@@ -320,7 +320,7 @@ public static partial class Game
                 tj.HP = 2;
                 break;
             case 'h': Enemy<EnemyHedgehog>(go, "Hedgehog", 0.9f, 0.9f, false).rewalk = true; break;
-            case 'y': Enemy<EnemyBat>(go, "Bat", 0.9f, 0.7f, true, 2); break;
+            case 'y': Enemy<EnemyBat>(go, "Bat", 0.9f, 0.7f, true, 2).GetComponent<BoxCollider2D>().isTrigger = true; break;
             case 'w':
                 go.transform.localPosition += new Vector3(0, 0.3f);
                 Enemy<EnemyBird>(go, "Bird", 0.9f, 0.7f, true, 2);
@@ -331,7 +331,7 @@ public static partial class Game
                 boss.score = 1000;
                 boss.timeMin = 2;
                 boss.timeMax = 4;
-                boss.gunTip = Obj("gunTip", -1.1f, 1, go.transform).transform;
+                boss.gunTip = Obj("gunTip", -1.1f, 0.35f, go.transform).transform;
                 break;
             case 'g':
                 var gun = Enemy<EnemyGun>(go, "Gun", 1, 1, false, 0);

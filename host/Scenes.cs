@@ -56,7 +56,7 @@ public static partial class Game
     {
         var ga = Add<GoogleAnalyticManager>(Obj("GoogleAnalyticManager"));
         ga.init = menu;
-        ga.gameName = "SuperBrosAdventures";
+        ga.gameName = "Platformer";
         ga.version = "1.0.0";
         var gps = Add<GPSManager>(Obj("GPSManager"));
         gps.IsActive = true;
@@ -106,7 +106,7 @@ public static partial class Game
         pc.ButtonNo = Btn("No", grid.transform, pc.OnClickNo);
 
         var mg = Add<MoreGameManager>(Obj("MoreGameManager"));
-        var panel = Obj("MorePanel", 0, 0, mg.transform);
+        var panel = Obj("MorePanel", -600, 0, mg.transform);
         mg.mainPanel = Tween<TweenPosition>(panel);
         mg.mainPanel.from = new Vector3(-600, 0);
         mg.type = ScreenType.Landscape;

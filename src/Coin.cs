@@ -9,7 +9,6 @@ public class Coin : ItemBase
         {
             SoundTrack.Coin();
             Rooster.SingletonGame<GameUIManager>.Instance.UpdateCoin(1);
-            Rooster.SingletonGame<GameUIManager>.Instance.UpdateScore(score);
             HudText.ShowScore(trans,score);
             Destroy(gameObject);
         }

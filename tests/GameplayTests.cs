@@ -99,6 +99,7 @@ public class GameplayTests : World
         Assert.Contains("♪ smb_coin", said);
         Assert.Contains("text HudText: 200", said);
         Assert.Contains("text Coins: 1", said);
+        Assert.Equal(200, GameUIManager.Instance.totalScore);
         Assert.Null(Find<Coin>());
     }
 

@@ -153,12 +153,20 @@ public class RuleTests : World
     }
 
     [Fact]
-    public void BatDropsAHedgehogAndTheBossShoots()
+    public void BatDropsAHedgehogThatFallsToTheGround()
     {
         Level(30);
-        Play("wait 3.4");
-        Assert.NotNull(Find<EnemyHedgehog>());
-        Assert.NotNull(Find<BulletBoss>());
+        Find<EnemyBoss>().gameObject.SetActive(false);
+        Play("wait 3.3");
+        Assert.Equal(1, Find<EnemyHedgehog>().transform.position.y, 0.05f);
+    }
+
+    [Fact]
+    public void BossShotHitsASmallHero()
+    {
+        Level(30);
+        Find<EnemyBat>().gameObject.SetActive(false);
+        Assert.Contains("♪ smb_mariodie", Play("wait 5"));
     }
 
     [Fact]

@@ -150,6 +150,7 @@ public class ScreenTests : World, IDisposable
             Play("wait 0.02");
         }
         Assert.NotNull(items[0].image.mainTexture);
+        Assert.Equal(-600, mg.mainPanel.transform.localPosition.x);
         var o = Play("tap More Games", "show");
         Assert.True(mg.fade.activeSelf && Menu().block.activeSelf);
         Assert.Contains("text NotifyCount: 1", o);
@@ -178,7 +179,7 @@ public class ScreenTests : World, IDisposable
     public void S1_AnalyticsStartsWithPlatformAndEndsOnQuit()
     {
         var o = Load("MenuScene") + Say(Application.Quit);
-        Assert.Matches("(?s)init UA-12345678-9 SuperBrosAdventures Android-SuperBrosAdventures-v1.0.0.*event StartGame", o);
+        Assert.Matches("(?s)init UA-12345678-9 (\\w+) Android-\\1-v1\\.0\\.0.*event StartGame", o);
         Assert.Matches("(?s)event EndGame.*timing EndGame / Lifetime / EndGame / 220 ms", o);
     }
 

@@ -7,7 +7,7 @@ namespace AmberGame
     {
         public static bool Installed(string package)
         {
-            string list = Environment.GetEnvironmentVariable("INSTALLED_PACKAGES") ?? "com.fenvorix.superbrosadventures";
+            string list = Environment.GetEnvironmentVariable("INSTALLED_PACKAGES") ?? "";
             return Array.Exists(list.Split(','), p => p.Trim() == package);
         }
 
