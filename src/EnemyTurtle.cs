@@ -43,7 +43,8 @@ public class EnemyTurtle : EnemyController
         yield return new WaitForSeconds(3);
         speed = 1;
         StartCoroutine("BeginMove");
-        StartCoroutine("CheckRay");
+        if (rewalk)
+            StartCoroutine("CheckRay");
         PlayAnimation("Walk");
         status = StatusWalk;
     }
@@ -70,6 +71,7 @@ public class EnemyTurtle : EnemyController
             // StopCoroutine with a string only stops a coroutine that was started with the same
             // string name.
             StopCoroutine("BeginMove");
+            StopCoroutine("CheckRay");
             StartCoroutine("Open");
         }
     }

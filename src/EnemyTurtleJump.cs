@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Hopping enemy. Each hit removes the player's damage from HP, and it dies at zero or below.
+/// Hopping enemy. Each hit removes the player's damage from HP, and it dies at zero or below or in a death area.
 /// </summary>
 public class EnemyTurtleJump : EnemyController
 {
@@ -56,7 +56,7 @@ public class EnemyTurtleJump : EnemyController
         HP -= ControllerManager.player.damage;
         
         // IsDeath keeps hits during the delayed Destroy from repeating the death effects.
-        if (HP <= 0 && !IsDeath)
+        if ((HP <= 0 || IsAreaDeath) && !IsDeath)
         {
             SoundTrack.EnemyDeathKick();
             IsDeath = true;   

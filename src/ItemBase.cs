@@ -23,7 +23,7 @@ public class ItemBase : MonoBase{
 		target = (PathologicalGames.Targetable)GetComponentInChildren (typeof(PathologicalGames.Targetable));
 		if (target != null) {
 			target.AddOnDetectedDelegate( new PathologicalGames.Targetable.OnDetectedDelegate(OnDetected) );
-			target.AddOnDetectedDelegate( new PathologicalGames.Targetable.OnDetectedDelegate(OnNotDetected) );
+			target.AddOnNotDetectedDelegate( new PathologicalGames.Targetable.OnNotDetectedDelegate(OnNotDetected) );
 		}
 	}
 	

@@ -29,18 +29,15 @@ public class PopupConfirm : SingletonGame<PopupConfirm>
         popup.gameObject.SetActive(true);
         popup.PlayForward();
 
+        ButtonYes.SetActive(true);
+        ButtonNo.SetActive(true);
+        GridButton.Reposition();
+
         txtTitle.text = title;
         txtMessage.text = message;
 
-        if (OnActionYes != null)
-        {
-            this.OnActionYes = OnActionYes;
-        }
-
-        if (OnActionNo != null)
-        {
-            this.OnActionNo = OnActionNo;
-        }
+        this.OnActionYes = OnActionYes;
+        this.OnActionNo = OnActionNo;
 
         return this;
     }

@@ -199,10 +199,11 @@ public class RuleTests : World
     {
         Level(32);
         var enemy = Find<EnemyMushRoom>();
+        var turtle = Find<EnemyTurtleJump>();
         Play("tap BtnJump", "wait 1.5");
         var mushroom = Find<MushRoom>();
         Play("wait 2");
-        Assert.True(enemy.IsDeath);
+        Assert.True(enemy.IsDeath && turtle.IsDeath);
         Assert.Equal(0, Score);
         Assert.True(mushroom != null);
         Assert.False(mushroom.gameObject.activeSelf);

@@ -116,6 +116,10 @@ public class ScreenTests : World, IDisposable
         Assert.True(mm.block.activeSelf && pc.popup.gameObject.activeSelf);
         Play("tap No", "wait 0.5");
         Assert.False(mm.block.activeSelf || pc.popup.gameObject.activeSelf || pc.fade.gameObject.activeSelf);
+        pc.Show("Notice", "Saved.", null).HideButtonYes();
+        mm.block.SetActive(true);
+        Play("tap No");
+        Assert.True(mm.block.activeSelf);
         Assert.Contains("[app] quit", Play("key Escape", "tap Yes"));
     }
 

@@ -125,12 +125,12 @@ namespace Rooster
 
 		public void PutTotalHighScore()
 		{
-			PutScore(GameSharedPref.GetScore(), "YOUR_TOP_SCORE_LEADERBOARD_ID");
+			PutScore(GameSharedPref.GetScore(), LeaderBoards[0]);
 		}
 
 		public void PutTotalLevel()
 		{
-			PutScore(GameSharedPref.GetMaxLevel(), "YOUR_MAX_LEVEL_LEADERBOARD_ID");
+			PutScore(GameSharedPref.GetMaxLevel(), LeaderBoards[1]);
 		}
 	}
 }
