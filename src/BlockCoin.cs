@@ -18,8 +18,8 @@ public class BlockCoin : ItemBase
         SoundTrack.Coin();        
         // The block bumps 0.15 up and back in 0.2 s. The coin pops 0.8 up and down in 0.3 s, then
         // returns to the pool.
-        trans.DOMoveY(trans.position.y + 0.15f, 0.1f).SetEase(Ease.InSine).OnComplete(delegate {
-            trans.DOMoveY(trans.position.y - 0.15f, 0.1f);            
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.1f).SetEase(Ease.InSine).OnComplete(delegate {
+            trans.DOMoveY(trans.position.y - Constants.BrickUp, 0.1f);            
             Transform coinTrans = PoolUtils.Spawn( "Coin", trans.position, Quaternion.identity);            
             coinTrans.DOMoveY( coinTrans.position.y + 0.8f, 0.15f).SetEase(Ease.Linear).OnComplete(delegate {
                coinTrans.DOMoveY( coinTrans.position.y - 0.8f, 0.15f).SetEase(Ease.Linear).OnComplete(delegate {

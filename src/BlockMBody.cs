@@ -12,8 +12,8 @@ public class BlockMBody : ItemBase {
     
     public void Action()
     {
-        trans.DOMoveY(trans.position.y + 0.15f, 0.1f).SetEase(Ease.InSine).OnComplete(delegate {
-            trans.DOMoveY(trans.position.y - 0.15f, 0.1f).OnComplete(delegate {
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.1f).SetEase(Ease.InSine).OnComplete(delegate {
+            trans.DOMoveY(trans.position.y - Constants.BrickUp, 0.1f).OnComplete(delegate {
             	SoundTrack.MushRoomAppear();
                 SetBrickDeath();                
                 MushRoom mushRoom = PoolUtils.Spawn<MushRoom>( "[MushRoom]Body", trans.position, Quaternion.identity);
@@ -30,8 +30,8 @@ public class BlockMBody : ItemBase {
     public void ActionFire()
     {
         SoundTrack.Bump();
-        trans.DOMoveY(trans.position.y + 0.15f, 0.1f).SetEase(Ease.InSine).OnComplete(delegate {
-            trans.DOMoveY(trans.position.y - 0.15f, 0.1f).OnComplete(delegate {
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.1f).SetEase(Ease.InSine).OnComplete(delegate {
+            trans.DOMoveY(trans.position.y - Constants.BrickUp, 0.1f).OnComplete(delegate {
                 SoundTrack.MushRoomAppear();
                 SetBrickDeath();   
                 Run.After( 0.02f, ()=>{

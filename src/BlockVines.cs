@@ -8,10 +8,10 @@ public class BlockVines : ItemBase
     private bool HasAction;
     public void Action()
     {
-        trans.DOMoveY(trans.position.y + 0.15f, 0.1f).SetEase(Ease.InSine).OnComplete(() => {
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.1f).SetEase(Ease.InSine).OnComplete(() => {
             SoundTrack.VineAppear();
             SetBrickDeath();
-            trans.DOMoveY(trans.position.y - 0.15f, 0.1f).OnComplete(() =>
+            trans.DOMoveY(trans.position.y - Constants.BrickUp, 0.1f).OnComplete(() =>
             {
                 vines.SetActive(true);
             });

@@ -8,7 +8,7 @@ public class BrickBreak : ItemBase
     public void Action()
     {
         SoundTrack.BrickBreak();
-        trans.DOMoveY(trans.position.y + 0.15f, 0.06f).SetEase(Ease.InSine).OnComplete(() =>
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.06f).SetEase(Ease.InSine).OnComplete(() =>
         {
             for (int i = 0; i < 4; i++)
             {
@@ -30,9 +30,9 @@ public class BrickBreak : ItemBase
     public void ActionSmall()
     {
         SoundTrack.Bump();
-        trans.DOMoveY(trans.position.y + 0.15f, 0.1f).SetEase(Ease.InSine).OnComplete(() =>
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.1f).SetEase(Ease.InSine).OnComplete(() =>
         {
-            trans.DOMoveY(trans.position.y - 0.15f, 0.1f).OnComplete(() =>
+            trans.DOMoveY(trans.position.y - Constants.BrickUp, 0.1f).OnComplete(() =>
             {
                 HasBreak = false;
             });

@@ -9,14 +9,14 @@ public class BrickCoin : ItemBase
 
     void Start()
     {
-        numberCoin = 10;
+        numberCoin = Constants.NumberCoinInBrick;
     }
 
     public void Action()
     {
         SoundTrack.Coin();
-        trans.DOMoveY(trans.position.y + 0.15f, 0.1f).SetEase(Ease.InSine).OnComplete(() => {
-            trans.DOMoveY(trans.position.y - 0.15f, 0.1f).OnComplete(() =>
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.1f).SetEase(Ease.InSine).OnComplete(() => {
+            trans.DOMoveY(trans.position.y - Constants.BrickUp, 0.1f).OnComplete(() =>
             {
                 HasCoin = false;
             });

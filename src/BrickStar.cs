@@ -7,8 +7,8 @@ public class BrickStar : ItemBase
 
     public void Action()
     {
-        trans.DOMoveY(trans.position.y + 0.15f, 0.1f).SetEase(Ease.InSine).OnComplete(() => {
-            trans.DOMoveY(trans.position.y - 0.15f, 0.1f).OnComplete(() =>
+        trans.DOMoveY(trans.position.y + Constants.BrickUp, 0.1f).SetEase(Ease.InSine).OnComplete(() => {
+            trans.DOMoveY(trans.position.y - Constants.BrickUp, 0.1f).OnComplete(() =>
             {
                 SoundTrack.MushRoomAppear();
                 SetBrickDeath();

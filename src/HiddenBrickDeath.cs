@@ -22,8 +22,8 @@ public class HiddenBrickDeath : ItemBase {
 	
 	public void Action(){
 		SoundTrack.Bump();
-		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
-			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f);
+		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f);
 		});
 	}
 

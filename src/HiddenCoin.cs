@@ -25,8 +25,8 @@ public class HiddenCoin : ItemBase {
 
 	public void Action(){
 		SoundTrack.Coin();
-		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
-			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f);
+		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f);
 			Transform coinTrans = PoolUtils.Spawn("Coin",trans.parent.position, Quaternion.identity); 
 			coinTrans.DOMoveY (coinTrans.position.y + 0.8f, 0.15f).SetEase (Ease.Linear).OnComplete (()=> {
 				coinTrans.DOMoveY(coinTrans.position.y - 0.8f, 0.15f).SetEase(Ease.Linear).OnComplete (()=> {

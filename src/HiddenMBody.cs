@@ -21,9 +21,9 @@ public class HiddenMBody : ItemBase {
 	}
 
 	public void Action(){
-		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
 			SoundTrack.MushRoomAppear();
-			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f);
+			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f);
 			MushRoom mushRoom = PoolUtils.Spawn<MushRoom>("[MushRoom]Body",trans.parent.position, Quaternion.identity); 
 			mushRoom.trans.DOMoveY (mushRoom.trans.position.y + 0.41f, 1f).SetEase (Ease.Linear).OnComplete (()=> {
 				mushRoom.rigid.isKinematic = false;
@@ -33,9 +33,9 @@ public class HiddenMBody : ItemBase {
 	}
 
 	public void ActionFire(){
-		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
 			SoundTrack.MushRoomAppear();
-			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f);
+			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f);
 			MushRoomFire r = PoolUtils.Spawn<MushRoomFire>("[MushRoom]Fire",trans.parent.position, Quaternion.identity); 
 			r.transform.DOMoveY (r.transform.position.y + 0.5f, 0.5f).SetEase (Ease.Linear).OnComplete (()=> {
 				r.Active();

@@ -21,9 +21,9 @@ public class HiddenMLife : ItemBase {
 	}
 
 	public void Action(){
-		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
 			SoundTrack.MushRoomAppear();
-			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f);
+			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f);
 			MushRoom mushRoom = PoolUtils.Spawn<MushRoom>("[MushRoom]Life",trans.parent.position, Quaternion.identity);
 			mushRoom.trans.position = trans.position;
 			mushRoom.trans.DOMoveY (mushRoom.trans.position.y + 0.41f, 1f).SetEase (Ease.Linear).OnComplete (()=> {

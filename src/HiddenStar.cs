@@ -21,9 +21,9 @@ public class HiddenStar : ItemBase {
 	}
 	
 	public void Action(){
-		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
 			SoundTrack.MushRoomAppear();
-			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f);
+			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f);
 			Star star = PoolUtils.Spawn<Star>("Star",trans.parent.position, Quaternion.identity); 
 			star.trans.DOMoveY (star.trans.position.y + 0.41f, 1f).SetEase (Ease.Linear).OnComplete (()=> {
 				star.rigid.isKinematic = false;

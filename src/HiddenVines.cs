@@ -23,9 +23,9 @@ public class HiddenVines : ItemBase {
 	}
 	
 	public void Action(){
-		trans.parent.DOMoveY (trans.parent.position.y + 0.15f, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
+		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
 			SoundTrack.VineAppear();
-			trans.parent.DOMoveY (trans.parent.position.y - 0.15f, 0.1f).OnComplete (()=> {
+			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f).OnComplete (()=> {
 				vines.SetActive(true);
 			});
 		});

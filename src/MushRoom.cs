@@ -25,7 +25,7 @@ public class MushRoom : ItemBase
     {
         if (!IsMove)
             return;
-        trans.Translate(Vdirection * 1.1f * Time.deltaTime);
+        trans.Translate(Vdirection * Constants.SpeedMushRoom * Time.deltaTime);
 
         LineCastHelper.CreateLine(trans.position.x - boxcollider2D.size.x / 2, trans.position.y,
             trans.position.x + boxcollider2D.size.x / 2, trans.position.y, LayerMask, (RaycastHit2D ray) =>

@@ -79,7 +79,7 @@ public class PopupWin : SingletonGame<PopupWin>, IPopupBase
 		if (!IsOpen) return;
 		SolteVio.AmberSingleton<SolteVio.AmberAdsManager>.Instance.Action("next");
 		
-        if (GameSharedPref.GetCurrentLevel() + 1 <= 32)
+        if (GameSharedPref.GetCurrentLevel() + 1 <= MapManager.MAX_LEVEL)
         {
             GameSharedPref.SetCurrentLevel(GameSharedPref.GetCurrentLevel() + 1);
             SoundManager.Instance.PlaySound("smb_click", 0.5f, () => { Application.LoadLevel("LoadingGameScene"); });
