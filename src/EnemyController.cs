@@ -60,8 +60,7 @@ public abstract class EnemyController :MonoBase {
     
     public void Flip(DirectionEnum direction) {
         if (direction == DirectionEnum.Left) {
-            Vector3 v = Vector3.one;
-            trans.localScale = v;
+            trans.localScale = Vector3.one;
         } else if (direction == DirectionEnum.Right) {
             Vector3 v = Vector3.one;
             v.x = -1;

@@ -18,7 +18,7 @@ public class LevelManager : SingletonGame<LevelManager> {
 	void Start(){
 		GameObject Spawn = GameObject.FindGameObjectWithTag ("BeginPoint");
 		GameObject[] clamps = GameObject.FindGameObjectsWithTag("CameraClamp").OrderBy(d => d.name).ToArray();
-		PlayerController player = Instantiate(ControllerManager.Instance.playerPref,Spawn.transform.position, Quaternion.identity) as PlayerController; 
+		PlayerController player = Instantiate(ControllerManager.Instance.playerPref,Spawn.transform.position, Quaternion.identity); 
 		ControllerManager.Instance.SetPlayer(player);
 		APCamera.Instance.SetPlayerCamera(player.trans);
 		APCamera.Instance.SetPointCamera(pointTopCamera);
@@ -29,7 +29,7 @@ public class LevelManager : SingletonGame<LevelManager> {
 
 	public void Reborn(Vector3 trans){
 		trans.y += 1f;
-		PlayerController player = Instantiate(ControllerManager.Instance.playerPref,trans, Quaternion.identity) as PlayerController; 
+		PlayerController player = Instantiate(ControllerManager.Instance.playerPref,trans, Quaternion.identity); 
 		ControllerManager.Instance.SetPlayer(player);
 		APCamera.Instance.SetPlayerCamera(player.trans);
 	}

@@ -38,7 +38,7 @@ public class PoolUtils
 		}
 		else
 		{
-			instance = (Transform)Object.Instantiate(prefab, position, rotation);
+			instance = Object.Instantiate(prefab, position, rotation);
 			owners[instance] = free;
 		}
 		spawns[instance] = Spawns(instance) + 1;
