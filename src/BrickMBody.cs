@@ -33,10 +33,10 @@ public class BrickMBody : ItemBase
                 SetBrickDeath();
                 Run.After(0.02f, () =>
                 {
-                    MushRoomFire r = Rooster.PoolUtils.Spawn<MushRoomFire>("[MushRoom]Fire", trans.position, Quaternion.identity);
-                    r.transform.DOMoveY(r.transform.position.y + 0.5f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
+                    MushRoomFire mushRoom = Rooster.PoolUtils.Spawn<MushRoomFire>("[MushRoom]Fire", trans.position, Quaternion.identity);
+                    mushRoom.transform.DOMoveY(mushRoom.transform.position.y + 0.5f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
                     {
-                        r.Active();
+                        mushRoom.Active();
                     });
                 });
             });

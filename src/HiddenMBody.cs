@@ -36,9 +36,9 @@ public class HiddenMBody : ItemBase {
 		trans.parent.DOMoveY (trans.parent.position.y + Constants.BrickUp, 0.1f).SetEase (Ease.InSine).OnComplete (()=> {
 			SoundTrack.MushRoomAppear();
 			trans.parent.DOMoveY (trans.parent.position.y - Constants.BrickUp, 0.1f);
-			MushRoomFire r = PoolUtils.Spawn<MushRoomFire>("[MushRoom]Fire",trans.parent.position, Quaternion.identity); 
-			r.transform.DOMoveY (r.transform.position.y + 0.5f, 0.5f).SetEase (Ease.Linear).OnComplete (()=> {
-				r.Active();
+			MushRoomFire mushRoom = PoolUtils.Spawn<MushRoomFire>("[MushRoom]Fire",trans.parent.position, Quaternion.identity); 
+			mushRoom.transform.DOMoveY (mushRoom.transform.position.y + 0.5f, 0.5f).SetEase (Ease.Linear).OnComplete (()=> {
+				mushRoom.Active();
 			});
 		});
 	}

@@ -15,7 +15,7 @@ public class Piper : ItemBase
 
     public override void OnTriggerExit2D(Collider2D col)
     {
-        if (col.CompareTag("Player") && col.CompareTag("Player"))
+        if (col.CompareTag("Player"))
         {
             col.GetComponent<PlayerController>().SetPiper(null);
         }

@@ -35,7 +35,7 @@ public class PlayerController : MonoBase
 	private string currentAnimation;
     private BoxCollider2D _collider2D;
     private Transform _currentCheckPoint;
-    private PlayerController2D _getPlayerController2D;
+    private PlayerController2D _playerController2D;
     private Piper piper;
     private MeshRenderer _meshRenderer;
     private tk2dSprite _playerSprite;
@@ -53,7 +53,7 @@ public class PlayerController : MonoBase
     void Start()
     {
         anim = GetComponent<tk2dSpriteAnimator>();
-        _getPlayerController2D = GetComponent<PlayerController2D>();
+        _playerController2D = GetComponent<PlayerController2D>();
         _collider2D = GetComponent<BoxCollider2D>();
         _meshRenderer = GetComponent<MeshRenderer>();
         _playerSprite = GetComponent<tk2dSprite>();
@@ -359,7 +359,7 @@ public class PlayerController : MonoBase
     public PlayerController2D GetPlayerController2D
     {
         get { 
-            return _getPlayerController2D;        
+            return _playerController2D;        
         }
     }
 
